@@ -1,0 +1,201 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Moves one cell per physics step; segments[0] is always this transform after ResetState.
+/// </summary>
+public class Snake : MonoBehaviour
+{
+
+    private Vector2 aux;
+    private Vector2 direction = Vector2.right;
+    
+    public int score;
+
+    public List<Transform> segments = new List<Transform>();
+    public Transform segmentPrefab;
+    public Transform particleT;
+
+     [SerializeField] private AudioSource dieByBomb;
+     [SerializeField] private AudioSource eat;
+     [SerializeField] private AudioSource dieByObstacle;
+    [SerializeField] private ParticleSystem particle;
+
+    /// <summary>
+    /// OK marks a death timer in progress; OK2 blocks further obstacle and body deaths and trail
+    /// particle moves until the reset.
+    /// </summary>
+    private int OK;
+    private int OK2;
+    private float startingTime = 0.3f;
+    private float currentTime;
+
+    private float x;
+    private float y;
+ 
+    void Start()
+    {
+        ResetState();
+        direction = Vector2.right;
+        
+        OK = 0;
+    }
+
+    void Update()
+    {
+        x = transform.position.x;
+        y = transform.position.y;
+
+        if (Input.GetKeyDown(KeyCode.W))
+        {
+            direction = Vector2.up;
+            if(OK2 != 1)
+            {
+                // Puts the particle one cell behind the head, opposite the new direction.
+                particleT.position = new Vector2(x, y -1.0f);
+            }
+            
+
+        }
+        else if (Input.GetKeyDown(KeyCode.A))
+        {
+            direction = Vector2.left;
+            if (OK2 != 1)
+            {
+                particleT.position = new Vector2(x + 1.0f, y);
+            }
+        }
+        else if (Input.GetKeyDown(KeyCode.S))
+        {
+            direction = Vector2.down;
+            if (OK2 != 1)
+            {
+                particleT.position = new Vector2(x , y + 1.0f);
+            }
+        }
+        else if (Input.GetKeyDown(KeyCode.D))
+        {
+            direction = Vector2.right;
+            if (OK2 != 1)
+            {
+                particleT.position = new Vector2(x - 1.0f, y);
+            }
+        }
+
+        // After a death the snake waits 0.3 seconds, then resets and can die again.
+        if(OK == 1)
+        {
+
+            currentTime -= 1 * Time.deltaTime;
+
+
+            if (currentTime <= 0)
+            {
+                ResetState();
+
+                OK = 0;
+                OK2 = 0;
+            }
+
+
+
+        }
+       
+    }
+
+    private void FixedUpdate()
+    {
+        // Walks tail to head so each segment takes its predecessor's old position before the head
+        // moves.
+        for (int i = segments.Count - 1; i > 0; i--)
+        {
+            segments[i].position = segments[i - 1].position;
+        }
+
+        // Rounding keeps the head on whole cells; with direction zero it stays put.
+        this.transform.position = new Vector3(
+            Mathf.Round(this.transform.position.x) + direction.x,
+            Mathf.Round(this.transform.position.y) + direction.y,
+
+            0.0f
+            
+        );
+
+    }
+
+    private void Grow()
+    {
+        Transform segment = Instantiate(this.segmentPrefab);
+        // The new segment starts on the tail and separates on the next step.
+        segment.position = segments[segments.Count - 1].position;
+        score++;
+        PlayerPrefs.SetInt("HighScore", score);
+
+        segments.Add(segment);
+    }
+
+    public void ResetState()
+    {
+        // Starts at 1 because element 0 is the head itself and must not be destroyed.
+        for (int i = 1; i < segments.Count; i++)
+        {
+            Destroy(segments[i].gameObject);
+        }
+
+        segments.Clear();
+        segments.Add(transform);
+        score = 0;
+
+        transform.position = Vector3.zero;
+        // Restores the direction held at death; before any death aux is zero, so Start sets right
+        // afterwards.
+        direction = aux;
+      
+    }
+
+    public void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.tag == "Food")
+        {
+            Grow();
+            eat.Play();
+        }
+        
+        else if (other.tag == "Obstacle" && OK2 == 0)
+        {
+
+            OK = 1;
+            currentTime = startingTime;
+            aux = direction;
+            direction = Vector2.zero;
+            dieByObstacle.Play();
+            particle.Play();
+            OK2 = 1;
+
+        }
+        else if (other.tag == "Bomb")
+        {
+
+            OK = 1;
+            currentTime = startingTime;
+            aux = direction;
+            direction = Vector2.zero;
+            dieByBomb.Play();
+            particle.Play();
+            OK2 = 1;
+
+        }
+        else if (other.tag == "Body" && OK2 == 0)
+        {
+
+            OK = 1;
+            currentTime = startingTime;
+            aux = direction;
+            direction = Vector2.zero;
+            dieByObstacle.Play();
+            particle.Play();
+            OK2 = 1;
+
+        }
+    }
+}
