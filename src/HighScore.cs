@@ -9,6 +9,11 @@ public class HighScore : MonoBehaviour
 
     private int best;
 
+    private void Start()
+    {
+        best = PlayerPrefs.GetInt("HighScore", 0);
+    }
+
     // Update is called once per frame
     private void Update()
     {
@@ -17,7 +22,6 @@ public class HighScore : MonoBehaviour
 
     private void Best()
     {
-        // best starts at zero each run, so the shown value only covers the current session.
         if (best < snake.score)
         {
             best = snake.score;
@@ -26,6 +30,5 @@ public class HighScore : MonoBehaviour
         highScore.text = "High Score: " + best.ToString();
         // Written every frame, overwriting whatever Grow stored under the same key.
         PlayerPrefs.SetInt("HighScore", best);
-        PlayerPrefs.GetInt("HighScore", 0);
     }
 }

@@ -72,6 +72,18 @@ public class GameTests
     }
 
     [Fact]
+    public void HighScoreIsReadBackWhenTheGameStartsAgain()
+    {
+        Play();
+        Eat();
+        Eat();
+        Program.Command("key Escape");
+        Program.Command("click Menu");
+        string game = Program.Command("click Play");
+        Assert.Contains("Score: 0 | High Score: 2", game);
+    }
+
+    [Fact]
     public void DeathStopsTheSnakeAndResetKeepsItsDirection()
     {
         Play();
