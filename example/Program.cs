@@ -120,7 +120,7 @@ public static class Program
 
         mainCamera = new GameObject("Main Camera").transform;
         mainCamera.position = new Vector3(0, 0, -10);
-        mainCamera.gameObject.AddComponent<CameraShake>();
+        Wire(snake, "cameraShake", mainCamera.gameObject.AddComponent<CameraShake>());
 
         Score score = new GameObject("Score").AddComponent<Score>();
         score.snake = snake;

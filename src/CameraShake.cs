@@ -9,7 +9,7 @@ public class CameraShake : MonoBehaviour
     /// Jitters around zero rather than around originalPos, then restores originalPos once the
     /// duration has passed.
     /// </summary>
-    IEnumerator Shake(float duration, float magnitude)
+    public IEnumerator Shake(float duration, float magnitude)
     {
         Vector3 originalPos = transform.localPosition;
 

@@ -20,6 +20,7 @@ public class Snake : MonoBehaviour
      [SerializeField] private AudioSource eat;
      [SerializeField] private AudioSource dieByObstacle;
     [SerializeField] private ParticleSystem particle;
+    [SerializeField] private CameraShake cameraShake;
 
     /// <summary>
     /// OK marks a death timer in progress; OK2 blocks further obstacle and body deaths and trail
@@ -181,6 +182,7 @@ public class Snake : MonoBehaviour
             aux = direction;
             direction = Vector2.zero;
             dieByBomb.Play();
+            StartCoroutine(cameraShake.Shake(0.15f, 0.4f));
             particle.Play();
             OK2 = 1;
 

@@ -116,6 +116,19 @@ public class GameTests
     }
 
     [Fact]
+    public void BombDeathShakesTheCamera()
+    {
+        Play();
+        Vector3 head = Program.snake.transform.position;
+        Program.bomb.transform.position = new Vector3(head.x + 2, head.y, 0);
+        Assert.Contains("played dieByBomb explosion", Program.Command("wait 0.04"));
+        Program.Command("wait 0.02");
+        Assert.NotEqual(new Vector3(0, 0, -10), Program.mainCamera.position);
+        Program.Command("wait 0.2");
+        Assert.Equal(new Vector3(0, 0, -10), Program.mainCamera.position);
+    }
+
+    [Fact]
     public void PauseMenuFreezesOpensOptionsAndLeaves()
     {
         Play();
