@@ -86,7 +86,7 @@ public class Snake : MonoBehaviour
         // After a death the snake waits 0.3 seconds, then resets and can die again.
         if(OK == 1)
         {
-
+            direction = Vector2.zero;
             currentTime -= 1 * Time.deltaTime;
 
 
@@ -179,7 +179,10 @@ public class Snake : MonoBehaviour
 
             OK = 1;
             currentTime = startingTime;
-            aux = direction;
+            if (OK2 == 0)
+            {
+                aux = direction;
+            }
             direction = Vector2.zero;
             dieByBomb.Play();
             StartCoroutine(cameraShake.Shake(0.15f, 0.4f));
