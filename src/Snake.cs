@@ -7,7 +7,7 @@ using UnityEngine;
 public class Snake : MonoBehaviour
 {
 
-    private Vector2 aux;
+    private Vector2 directionAtDeath;
     private Vector2 direction = Vector2.right;
     
     public int score;
@@ -23,11 +23,11 @@ public class Snake : MonoBehaviour
     [SerializeField] private CameraShake cameraShake;
 
     /// <summary>
-    /// OK marks a death timer in progress; OK2 blocks further obstacle and body deaths and trail
-    /// particle moves until the reset.
+    /// resetPending marks a death timer in progress; dead blocks further obstacle and body deaths
+    /// and trail particle moves until the reset.
     /// </summary>
-    private int OK;
-    private int OK2;
+    private int resetPending;
+    private int dead;
     private float startingTime = 0.3f;
     private float currentTime;
 
@@ -39,7 +39,7 @@ public class Snake : MonoBehaviour
         ResetState();
         direction = Vector2.right;
         
-        OK = 0;
+        resetPending = 0;
     }
 
     void Update()
@@ -50,7 +50,7 @@ public class Snake : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.W))
         {
             direction = Vector2.up;
-            if(OK2 != 1)
+            if(dead != 1)
             {
                 // Puts the particle one cell behind the head, opposite the new direction.
                 particleT.position = new Vector2(x, y -1.0f);
@@ -61,7 +61,7 @@ public class Snake : MonoBehaviour
         else if (Input.GetKeyDown(KeyCode.A))
         {
             direction = Vector2.left;
-            if (OK2 != 1)
+            if (dead != 1)
             {
                 particleT.position = new Vector2(x + 1.0f, y);
             }
@@ -69,7 +69,7 @@ public class Snake : MonoBehaviour
         else if (Input.GetKeyDown(KeyCode.S))
         {
             direction = Vector2.down;
-            if (OK2 != 1)
+            if (dead != 1)
             {
                 particleT.position = new Vector2(x , y + 1.0f);
             }
@@ -77,14 +77,14 @@ public class Snake : MonoBehaviour
         else if (Input.GetKeyDown(KeyCode.D))
         {
             direction = Vector2.right;
-            if (OK2 != 1)
+            if (dead != 1)
             {
                 particleT.position = new Vector2(x - 1.0f, y);
             }
         }
 
         // After a death the snake waits 0.3 seconds, then resets and can die again.
-        if(OK == 1)
+        if(resetPending == 1)
         {
             direction = Vector2.zero;
             currentTime -= 1 * Time.deltaTime;
@@ -94,8 +94,8 @@ public class Snake : MonoBehaviour
             {
                 ResetState();
 
-                OK = 0;
-                OK2 = 0;
+                resetPending = 0;
+                dead = 0;
             }
 
 
@@ -148,9 +148,9 @@ public class Snake : MonoBehaviour
         score = 0;
 
         transform.position = Vector3.zero;
-        // Restores the direction held at death; before any death aux is zero, so Start sets right
-        // afterwards.
-        direction = aux;
+        // Restores the direction held at death; before any death directionAtDeath is zero, so Start
+        // sets right afterwards.
+        direction = directionAtDeath;
       
     }
 
@@ -162,44 +162,44 @@ public class Snake : MonoBehaviour
             eat.Play();
         }
         
-        else if (other.tag == "Obstacle" && OK2 == 0)
+        else if (other.tag == "Obstacle" && dead == 0)
         {
 
-            OK = 1;
+            resetPending = 1;
             currentTime = startingTime;
-            aux = direction;
+            directionAtDeath = direction;
             direction = Vector2.zero;
             dieByObstacle.Play();
             particle.Play();
-            OK2 = 1;
+            dead = 1;
 
         }
         else if (other.tag == "Bomb")
         {
 
-            OK = 1;
+            resetPending = 1;
             currentTime = startingTime;
-            if (OK2 == 0)
+            if (dead == 0)
             {
-                aux = direction;
+                directionAtDeath = direction;
             }
             direction = Vector2.zero;
             dieByBomb.Play();
             StartCoroutine(cameraShake.Shake(0.15f, 0.4f));
             particle.Play();
-            OK2 = 1;
+            dead = 1;
 
         }
-        else if (other.tag == "Body" && OK2 == 0)
+        else if (other.tag == "Body" && dead == 0)
         {
 
-            OK = 1;
+            resetPending = 1;
             currentTime = startingTime;
-            aux = direction;
+            directionAtDeath = direction;
             direction = Vector2.zero;
             dieByObstacle.Play();
             particle.Play();
-            OK2 = 1;
+            dead = 1;
 
         }
     }
