@@ -19,7 +19,7 @@ public class Bomb : MonoBehaviour
         }
     private void Update()
     {
-        Copy();
+        FollowWarning();
 
         if (currentTime <= 0)
         {
@@ -29,7 +29,7 @@ public class Bomb : MonoBehaviour
 
         }
     }
-    private void Copy()
+    private void FollowWarning()
     {
         currentTime -= 1 * Time.deltaTime;
 
